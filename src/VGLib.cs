@@ -25,6 +25,8 @@ public class VGLib : MonoBehaviour
     public int finishLoadedAds = 0;
 
     public string RateURL;
+    // The promotion server's base address, ending in '/'.
+    public string ServerURL;
 
     public System.Collections.Generic.List<MoreVo> MoreApp;
     public System.Collections.Generic.List<InstallItem> InstallApp;
@@ -67,6 +69,7 @@ public class VGLib : MonoBehaviour
         StartCoroutine(GetFullScreen());
         StartCoroutine(GetMoreApp());
         StartCoroutine(GetFreeCoin());
+        StartCoroutine(GetRateUrl());
 
         packageName = Application.bundleIdentifier;
 
@@ -119,7 +122,7 @@ public class VGLib : MonoBehaviour
 
         Debug.Log(PlayerPrefs.GetString("timereward"));
 
-        WWW www = new WWW(string.Empty, form);
+        WWW www = new WWW(string.Format(urlFreeScreen, ServerURL, appId), form);
         yield return www;
 
         // finishLoadedAds tallies finished loads. This one counts the request itself; the image
@@ -237,7 +240,7 @@ public class VGLib : MonoBehaviour
         form.AddField("screenWidth", Screen.width.ToString());
         form.AddField("screenHigh", Screen.height.ToString());
 
-        WWW www = new WWW(string.Empty, form);
+        WWW www = new WWW(string.Format(urlMoreApp, ServerURL, appId), form);
         yield return www;
 
         finishLoadedAds++;
@@ -254,7 +257,7 @@ public class VGLib : MonoBehaviour
 
         form.AddField("appId", appId);
 
-        WWW www = new WWW(string.Empty, form);
+        WWW www = new WWW(string.Format(urlRate, ServerURL, appId), form);
         yield return www;
 
         if (www.error == null)
@@ -270,7 +273,7 @@ public class VGLib : MonoBehaviour
 
         form.AddField("appId", appId);
 
-        WWW www = new WWW(string.Empty, form);
+        WWW www = new WWW(string.Format(urlGetFreeCoin, ServerURL, appId), form);
         yield return www;
 
         if (www.error == null)
