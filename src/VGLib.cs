@@ -54,6 +54,7 @@ public class VGLib : MonoBehaviour
         else if (vgLib != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         Vungle.init(APPid, "vungleTest", "vungleTest");
@@ -170,6 +171,11 @@ public class VGLib : MonoBehaviour
                     StartCoroutine(IELoadImageAndAddToList(url, dataInfo.twiter_share.twitterImage));
 
                 }
+                else
+                {
+                    // With no share picture its load never runs, so its count is added here.
+                    finishLoadedAds++;
+                }
 
                 PlayerPrefs.SetString("timereward", dataInfo.daily_reward.time);
             }
@@ -189,10 +195,13 @@ public class VGLib : MonoBehaviour
 
     private System.Collections.IEnumerator IELoadImageFullScreen(string URL)
     {
-        // Only URLs whose last '.' sits four characters from the end are kept. For example,
-        // "x/a.png" (length 7, '.' at index 3) passes, but "x/a.jpeg" does not.
+        // Only URLs whose last '.' sits four characters from the end are loaded. For example,
+        // "x/a.png" (length 7, '.' at index 3) passes, but "x/a.jpeg" is only counted.
         if (URL.LastIndexOf('.') != URL.Length - 4)
-            URL = null;
+        {
+            finishLoadedAds++;
+            yield break;
+        }
 
         WWW imgurl = new WWW(URL);
         yield return imgurl;
@@ -213,7 +222,10 @@ public class VGLib : MonoBehaviour
     private System.Collections.IEnumerator IELoadImageAndAddToList(string URL, Texture2D destination)
     {
         if (URL.LastIndexOf('.') != URL.Length - 4)
-            URL = null;
+        {
+            finishLoadedAds++;
+            yield break;
+        }
 
         WWW imgurl = new WWW(URL);
         yield return imgurl;

@@ -160,6 +160,8 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
+            // As in the engine, a null URL throws.
+            ArgumentNullException.ThrowIfNull(url);
             try
             {
                 HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);

@@ -46,5 +46,9 @@ public class ServerTests
         Assert.Equal(4, vg.finishLoadedAds);
         Assert.NotNull(vg.dataInfo);
         Assert.Null(vg.FullSceenImage);
+
+        vg = Scene.Load("noshare", Scene.TestUrl);
+        Assert.Equal(4, vg.finishLoadedAds);
+        Assert.NotNull(vg.FullSceenImage);
     }
 }
