@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using System;
 
 public class VGLib : MonoBehaviour
@@ -28,11 +29,11 @@ public class VGLib : MonoBehaviour
     // The promotion server's base address, ending in '/'.
     public string ServerURL;
 
-    public System.Collections.Generic.List<MoreVo> MoreApp;
-    public System.Collections.Generic.List<InstallItem> InstallApp;
+    public List<MoreVo> MoreApp;
+    public List<InstallItem> InstallApp;
 
 
-    public System.Collections.Generic.List<UnityEngine.Sprite> IconInstallAppList;
+    public List<Sprite> IconInstallAppList;
 
     private GoogleMobileAdBanner banner;
     public VungleController VideoAds;
@@ -103,11 +104,11 @@ public class VGLib : MonoBehaviour
     public string UUID = string.Empty;
     public string MERCHANTID = "1";
 
-    public System.Collections.Generic.List<AdShow> lstBanner = new System.Collections.Generic.List<AdShow>();
-    public System.Collections.Generic.List<AdShow> lstFullScreen = new System.Collections.Generic.List<AdShow>();
-    public System.Collections.Generic.List<SmartMoreApp> smartMoreApps = new System.Collections.Generic.List<SmartMoreApp>();
+    public List<AdShow> lstBanner = new List<AdShow>();
+    public List<AdShow> lstFullScreen = new List<AdShow>();
+    public List<SmartMoreApp> smartMoreApps = new List<SmartMoreApp>();
 
-    private System.Collections.IEnumerator GetFullScreen()
+    private IEnumerator GetFullScreen()
     {
         WWWForm form = new WWWForm();
         form.AddField("appId", appId);
@@ -193,7 +194,7 @@ public class VGLib : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator IELoadImageFullScreen(string URL)
+    private IEnumerator IELoadImageFullScreen(string URL)
     {
         // Only URLs whose last '.' sits four characters from the end are loaded. For example,
         // "x/a.png" (length 7, '.' at index 3) passes, but "x/a.jpeg" is only counted.
@@ -219,7 +220,7 @@ public class VGLib : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator IELoadImageAndAddToList(string URL, Texture2D destination)
+    private IEnumerator IELoadImageAndAddToList(string URL, Texture2D destination)
     {
         if (URL.LastIndexOf('.') != URL.Length - 4)
         {
@@ -244,7 +245,7 @@ public class VGLib : MonoBehaviour
 
     }
 
-    private System.Collections.IEnumerator GetMoreApp()
+    private IEnumerator GetMoreApp()
     {
         WWWForm form = new WWWForm();
 
@@ -263,7 +264,7 @@ public class VGLib : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator GetRateUrl()
+    private IEnumerator GetRateUrl()
     {
         WWWForm form = new WWWForm();
 
@@ -279,7 +280,7 @@ public class VGLib : MonoBehaviour
         }
     }
 
-    private System.Collections.IEnumerator GetFreeCoin()
+    private IEnumerator GetFreeCoin()
     {
         WWWForm form = new WWWForm();
 
@@ -604,7 +605,7 @@ public class VGLib : MonoBehaviour
     /// Adding 5 to 100 shows 101 through 105 over about 0.5 s. A coins value of 0 or less changes
     /// nothing.
     /// </summary>
-    System.Collections.IEnumerator IEIncCoins(int coins, int start)
+    IEnumerator IEIncCoins(int coins, int start)
     {
         yield return new WaitForSeconds(0.5f);
         for (int i = 0; i < coins; i++)
