@@ -543,12 +543,8 @@ public class VGLib : MonoBehaviour
 
     public bool IsInternetConnection()
     {
-        bool _IsConnection = false;
         // Only carrier data or LAN reachability counts. NotReachable gives false.
-        if ((Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) || (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork))
-            _IsConnection = true;
-
-        return _IsConnection;
+        return (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) || (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork);
     }
 
     #endregion
