@@ -314,7 +314,7 @@ public class VGLib : MonoBehaviour
     }
 
     #endregion
-    #region request admod
+    #region request admob
 
     private void InitAdmob()
     {
@@ -521,12 +521,12 @@ public class VGLib : MonoBehaviour
 
     #region sendEvent
 
-    public void SendEvent(string label, string category = "Social", string even = "Click")
+    public void SendEvent(string label, string category = "Social", string action = "Click")
     {
         try
         {
             GA.LogEvent(new EventHitBuilder()
-                    .SetEventAction(even)
+                    .SetEventAction(action)
                     .SetEventCategory(category)
                     .SetEventLabel(label)
                     .SetEventValue(1)
